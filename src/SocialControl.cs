@@ -24,6 +24,7 @@ public class SocialControl : MonoBehaviour
 
     void Start()
     {
+        Singleton<SPFacebook>.instance.addEventListener("game_focus_changed", OnFocusChanged);
     }
 
     /// <summary>
