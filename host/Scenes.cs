@@ -103,7 +103,6 @@ public static class Scenes
 	public static void Start()
 	{
 		Engine.Reset();
-		typeof(GooglePlayConnection).GetProperty("state").SetValue(null, GPConnectionState.STATE_UNCONFIGURED);
 		RegisterPrefabs();
 		Engine.BuildScene(BuildLogin);
 	}
