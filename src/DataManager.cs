@@ -99,7 +99,13 @@ public class DataManager : MonoBehaviour
 
 	// Rewards claimed once ("Cps") or pending (RcvFBLoginPresent).
 	public bool RcvFBLoginCps { get; set; }
-	public bool RcvFBLoginPresent { get; set; }
+	// Set by LoginControl after a Facebook login; saved at once so a pending reward survives a restart.
+	public bool RcvFBLoginPresent
+	{
+		get { return rcvFBLoginPresent; }
+		set { rcvFBLoginPresent = value; SaveFBLoginCps(); }
+	}
+	bool rcvFBLoginPresent;
 	public bool RcvFBLikeCps { get; set; }
 	public bool RcvReviewCps { get; set; }
 	public bool RcvVodCps { get; set; }
@@ -293,7 +299,7 @@ public class DataManager : MonoBehaviour
 
 		Values(Group.Achievement, "gachreceived", GAchReceived);
 		Value(Group.FBLoginCps, "rcvfblogincps", () => RcvFBLoginCps, v => RcvFBLoginCps = v, false);
-		Value(Group.FBLoginCps, "rcvfbloginpresent", () => RcvFBLoginPresent, v => RcvFBLoginPresent = v, false);
+		Value(Group.FBLoginCps, "rcvfbloginpresent", () => rcvFBLoginPresent, v => rcvFBLoginPresent = v, false);
 		Value(Group.FBLikeCps, "rcvfblikecps", () => RcvFBLikeCps, v => RcvFBLikeCps = v, false);
 		Value(Group.ReviewCps, "rcvreviewcps", () => RcvReviewCps, v => RcvReviewCps = v, false);
 		Value(Group.VodCps, "rcvvodcps", () => RcvVodCps, v => RcvVodCps = v, false);
