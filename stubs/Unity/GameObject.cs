@@ -104,17 +104,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			foreach (GameObject g in Engine.Subtree(this))
-			{
-				if (includeInactive || g.activeInHierarchy)
-					found.AddRange(g.GetComponents<T>());
-			}
-			return found.ToArray();
-		}
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type type)

@@ -55,15 +55,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj);
 
-		// There is only one scene, so nothing is ever unloaded by a scene change.
-		public static void DontDestroyOnLoad(Object target)
-		{
-		}
-
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null);
 
 		public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent);
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null);
 	}
 }

@@ -109,7 +109,5 @@ namespace UnityEngine
 		public ScriptableObject()
 		{
 		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
 	}
 }

@@ -61,29 +61,8 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) => children[index];
 
-		// A direct child by name; "a/b" walks down a path.
-		public Transform Find(string name)
-		{
-			Transform current = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in current.children)
-				{
-					if (child.name == part)
-					{
-						next = child;
-						break;
-					}
-				}
-				if (next == null)
-					return null;
-				current = next;
-			}
-			return current;
-		}
-
-		public Transform FindChild(string name) => Find(name);
+		// A direct child by name.
+		public Transform FindChild(string name) => children.Find(child => child.name == name);
 
 		// Enumerates a snapshot, so children may be re-parented or destroyed in the loop.
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();

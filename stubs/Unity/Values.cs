@@ -61,19 +61,7 @@ namespace UnityEngine
 
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
 
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-
-		// Moves from `current` toward `target` by at most maxDistanceDelta, never past it.
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 step = target - current;
-			float distance = step.magnitude;
-			if (distance <= maxDistanceDelta || distance == 0f)
-				return target;
-			return current + step / distance * maxDistanceDelta;
-		}
 
 		public override string ToString()
 		{
