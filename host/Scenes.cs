@@ -222,6 +222,8 @@ public static class Scenes
 		menu.btnInputCode = Make("btnInputCode", typeof(BoxCollider), ui).gameObject;
 		menu.btnInputCode.AddComponent<UISprite>();
 		Fill(menu);
+		foreach (UISprite slot in new[] {menu.slot1Item, menu.slot2Item, menu.slot3Item, menu.playItem1, menu.playItem2, menu.playItem3})
+			slot.spriteName = "blank";   // an empty item slot
 		Fill(menu.mailBox.GetComponent<MailBox>());
 		Fill(social);
 		data.selectedCostume = data.selectedCostume ?? new int[4];

@@ -68,6 +68,17 @@ public class Player : MonoBehaviour
 			d.selectedCostume[c] = n;
 			d.SaveSelectedCharacterData();
 		}
+
+		MenuControl ui = MenuControl.i;
+		UISprite[] marks = new UISprite[][] {
+			new UISprite[] {ui.cosD0Selected, ui.cosD1Selected, ui.cosD2Selected, ui.cosD3Selected, ui.cosD4Selected},
+			new UISprite[] {ui.cosS0Selected, ui.cosS1Selected, ui.cosS2Selected, ui.cosS3Selected, ui.cosS4Selected},
+			new UISprite[] {ui.cosK0Selected, ui.cosK1Selected, ui.cosK2Selected, ui.cosK3Selected, ui.cosK4Selected},
+			new UISprite[] {ui.cosY0Selected, ui.cosY1Selected, ui.cosY2Selected, ui.cosY3Selected, ui.cosY4Selected}}[c];
+		for(int k = 0; k < marks.Length; k++)
+		{
+			marks[k].enabled = k == n;
+		}
 		MenuControl.i.CostumeDetail();
 		MenuControl.i.SetCostumePurchaseButton();
 	}

@@ -55,6 +55,7 @@ public class SPFacebook : Singleton<SPFacebook>
 
 	public void Login(string scopes)
 	{
+		Focus(false);
 		try
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -63,11 +64,20 @@ public class SPFacebook : Singleton<SPFacebook>
 		catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
 		{
 			Console.WriteLine("[Facebook] login failed: " + ex.Message);
+			Focus(true);
 			dispatch("facebook_auth_failed");
 			return;
 		}
 		Console.WriteLine("[Facebook] logged in (" + scopes + ")");
+		Focus(true);
 		dispatch("facebook_auth");
+	}
+
+	// The login and app-request dialogs take the game's focus while they are up.
+	private void Focus(bool focused)
+	{
+		Console.WriteLine("[Facebook] game_focus_changed " + (focused ? "true" : "false"));
+		dispatch("game_focus_changed", focused);
 	}
 
 	public void Logout()
@@ -139,7 +149,9 @@ public class SPFacebook : Singleton<SPFacebook>
 	public void AppRequest(string message = "", string[] to = null, string filters = "", string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "")
 	{
 		string who = to == null ? "friends to choose" : string.Join(", ", to);
+		Focus(false);
 		Console.WriteLine("[Facebook] app request \"" + title + "\" \"" + message + "\" to " + who + (IsLoggedIn ? "" : ": failed, not logged in"));
+		Focus(true);
 		if (eventReceiver != null)
 		{
 			eventReceiver.SendMessage("appRequestResult", IsLoggedIn, SendMessageOptions.DontRequireReceiver);

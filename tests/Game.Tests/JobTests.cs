@@ -114,6 +114,7 @@ public class JobTests : GameTest
 		Run("tap Player.SelectCostume 1");
 		Assert.Equal(1, Game.selectedCostume[0]);
 		Assert.True(Menu.costumeDaraeDetail2[1].activeSelf);
+		Assert.Equal(new[] {false, true, false, false, false}, new[] {Menu.cosD0Selected.enabled, Menu.cosD1Selected.enabled, Menu.cosD2Selected.enabled, Menu.cosD3Selected.enabled, Menu.cosD4Selected.enabled});
 	}
 
 	[Fact]
@@ -168,6 +169,9 @@ public class JobTests : GameTest
 		Run("tap MenuControl.ToItemPanel", "tap MenuControl.PressItem 1", "tap MainControl.StartGame");
 		Assert.True(Menu.playPanel.activeSelf);
 		Assert.Equal("Item1", Menu.playItem1.spriteName);
+		Assert.Equal(1, Game.itemsEquipped);
+		Run("tap MenuControl.PressPlayItem playItem2 2");
+		Assert.DoesNotContain("achievement unlocked", Printed);
 		Game.distance = 42;
 		Game.gainedSoul = 350;
 		Game.tempSoul = 250;
