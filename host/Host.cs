@@ -71,7 +71,7 @@ public static class Host
 			switch (verb)
 			{
 			case "show":
-				Console.Write(Show());
+				Console.Write(words.Count > 1 ? Show(words[1]) : Show());
 				return;
 			case "tap":
 				Tap(words[1], words.Skip(2).ToList());
@@ -237,11 +237,61 @@ public static class Host
 			if ((parent != null && parent.parent == null && parent.name == "UI Root") || IsPopup(g.name))
 				screens.Add(g.name);
 			UILabel label = g.GetComponent<UILabel>();
-			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+			if (label != null && !Hidden(g) && !string.IsNullOrEmpty(label.text))
 				labels.AppendLine("  " + g.name + ": " + label.text.Replace("\n", "\\n"));
 		}
 		text.AppendLine("screens: " + string.Join(", ", screens));
 		return text.Append(labels).ToString();
+	}
+
+	// `show <object>`: that object and its active descendants, indented by depth, each with what a player sees of it.
+	static string Show(string name)
+	{
+		GameObject root = Objects(true).FirstOrDefault(g => g.name == name);
+		if (root == null)
+			return "no active object " + name + "\n";
+		StringBuilder text = new StringBuilder();
+		void Add(GameObject g, string indent)
+		{
+			List<string> has = new List<string>();
+			UILabel label = g.GetComponent<UILabel>();
+			UISprite sprite = g.GetComponent<UISprite>();
+			UITexture texture = g.GetComponent<UITexture>();
+			UIProgressBar bar = g.GetComponent<UIProgressBar>();
+			if (label != null && !string.IsNullOrEmpty(label.text))
+				has.Add(label.text.Replace("\n", "\\n"));
+			if (sprite != null && sprite.spriteName != null)
+				has.Add("sprite " + sprite.spriteName);
+			if (texture != null && texture.mainTexture != null)
+				has.Add("texture " + texture.mainTexture.name);
+			if (bar != null)
+				has.Add("value " + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			if (Hidden(g))
+				has.Add("hidden");
+			text.AppendLine(indent + g.name + (has.Count > 0 ? ": " + string.Join(", ", has) : ""));
+			foreach (Transform child in g.transform)
+			{
+				if (child.gameObject.activeSelf)
+					Add(child.gameObject, indent + "  ");
+			}
+		}
+		Add(root, "");
+		return text.ToString();
+	}
+
+	// What NGUI does not draw: a disabled widget, or one whose alpha, or a parent widget's, is 0.
+	static bool Hidden(GameObject g)
+	{
+		UIWidget widget = g.GetComponent<UIWidget>();
+		if (widget != null && !widget.enabled)
+			return true;
+		for (Transform t = g.transform; t != null; t = t.parent)
+		{
+			UIRect rect = t.GetComponent<UIRect>();
+			if (rect != null && rect.alpha == 0)
+				return true;
+		}
+		return false;
 	}
 
 	static readonly HashSet<string> ScreenParts = new HashSet<string> {"creditList", "loginRoot", "rankRoot", "eventNotice", "noNotice", "soulStoreRoot", "bloodStoreRoot"};

@@ -19,6 +19,7 @@ public static class Scenes
 		"titleMission2Object: titleMission2Box titleMission2Check titleMission2",
 		"titleMission3Object: titleMission3Box titleMission3Check titleMission3",
 		"coinsPanel: soulQty bloodQty mailBox",
+		"countRoot: count",
 		"storyPanel: daraeToggledObject somiToggledObject kimToggledObject sunToggledObject",
 		"daraeToggledObject[0]: daraeStoryIcon daraeStoryMark daraeTitle daraeMission daraeMCheck",
 		"somiToggledObject[0]: somiStoryIcon somiStoryMark somiTitle somiMission somiMCheck",
