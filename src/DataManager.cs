@@ -148,7 +148,6 @@ public class DataManager : MonoBehaviour
 		{ "facebook_post", "OnPost" },
 		{ "facebook_post_failed", "OnPostFailed" }
 	};
-	readonly List<EventHandlerFunction> fbHandlers = new List<EventHandlerFunction>();
 
 	// Achievement rewards, row = (int)AchieveType: present type (0 soul, 1 blood), amount.
 	static readonly int[,] ACH_REWARDS =
@@ -192,33 +191,13 @@ public class DataManager : MonoBehaviour
 		for (int i = 0; i < FB_EVENTS.GetLength(0); i++)
 		{
 			string method = FB_EVENTS[i, 1];
-			EventHandlerFunction h = () => ToFB(method);
-			fbHandlers.Add(h);
-			fb.addEventListener(FB_EVENTS[i, 0], h);
+			fb.addEventListener(FB_EVENTS[i, 0], () => ToFB(method));
 		}
 
 		GoogleCloudManager cloud = Singleton<GoogleCloudManager>.instance;
 		cloud.addEventListener("all_states_loaded", OnAllStatesLoaded);
 		cloud.addEventListener("state_updated", OnStateUpdated);
 		cloud.addEventListener("state_update_failed", OnStateUpdateFailed);
-	}
-
-	void OnDestroy()
-	{
-		if (!Singleton<SPFacebook>.IsDestroyed)
-		{
-			for (int i = 0; i < fbHandlers.Count; i++)
-			{
-				Singleton<SPFacebook>.instance.removeEventListener(FB_EVENTS[i, 0], fbHandlers[i]);
-			}
-		}
-		if (!Singleton<GoogleCloudManager>.IsDestroyed)
-		{
-			GoogleCloudManager cloud = Singleton<GoogleCloudManager>.instance;
-			cloud.removeEventListener("all_states_loaded", OnAllStatesLoaded);
-			cloud.removeEventListener("state_updated", OnStateUpdated);
-			cloud.removeEventListener("state_update_failed", OnStateUpdateFailed);
-		}
 	}
 
 	#region Saved values
@@ -353,7 +332,7 @@ public class DataManager : MonoBehaviour
 	{
 		if (src != null)
 		{
-			System.Array.Copy(src, dst, Math.Min(src.Length, dst.Length));
+			System.Array.Copy(src, dst, src.Length);
 		}
 	}
 
@@ -410,10 +389,7 @@ public class DataManager : MonoBehaviour
 	void MbRebuild(int[][] ints, string[][] strs)
 	{
 		MbPresents.Clear();
-		int n = int.MaxValue;
-		foreach (int[] a in ints) n = Math.Min(n, a == null ? 0 : a.Length);
-		foreach (string[] a in strs) n = Math.Min(n, a == null ? 0 : a.Length);
-		for (int i = 0; i < n; i++)
+		for (int i = 0; i < ints[0].Length; i++)
 		{
 			MbPresent p = new MbPresent(ints[0][i], (MbPresent.MBItemType)ints[1][i], (MbPresent.PresentType)ints[2][i], ints[3][i], strs[0][i], strs[1][i]);
 			// The constructor builds the title again; keep the saved one.
@@ -531,24 +507,10 @@ public class DataManager : MonoBehaviour
 		return Encoding.UTF8.GetBytes(o.ToJsonString());
 	}
 
-	// Takes a slot's values from the cloud and writes them locally; false when unreadable.
-	bool ApplySlot(int slot, byte[] data)
+	// Takes a slot's values from the cloud and writes them locally.
+	void ApplySlot(int slot, byte[] data)
 	{
-		JsonObject o;
-		try
-		{
-			o = JsonNode.Parse(Encoding.UTF8.GetString(data)) as JsonObject;
-		}
-		catch (JsonException)
-		{
-			o = null;
-		}
-		if (o == null)
-		{
-			Debug.LogWarning("[DataManager] cloud slot " + slot + " is unreadable");
-			return false;
-		}
-
+		JsonObject o = JsonNode.Parse(Encoding.UTF8.GetString(data)).AsObject();
 		foreach (Entry e in Entries)
 		{
 			JsonNode n;
@@ -556,17 +518,9 @@ public class DataManager : MonoBehaviour
 			{
 				continue;
 			}
-			try
-			{
-				e.fromJson(n);
-			}
-			catch (Exception ex)
-			{
-				Debug.LogWarning("[DataManager] cloud value " + e.key + ": " + ex.Message);
-			}
+			e.fromJson(n);
 			e.save();
 		}
-		return true;
 	}
 
 	/// <summary>
@@ -594,9 +548,13 @@ public class DataManager : MonoBehaviour
 			{
 				SetDirty(slot, false);		// already the same on both sides
 			}
-			else if (ggcDirty[slot] || data == null || !ApplySlot(slot, data))
+			else if (ggcDirty[slot] || data == null)
 			{
 				toUpload.Add(slot);
+			}
+			else
+			{
+				ApplySlot(slot, data);
 			}
 		}
 
@@ -782,7 +740,7 @@ public class DataManager : MonoBehaviour
 	public void reportAchievement(MbPresent.AchieveType type)
 	{
 		int t = (int)type;
-		if (t < 0 || t >= GAchReceived.Length || GAchReceived[t])
+		if (GAchReceived[t])
 		{
 			return;
 		}

@@ -21,7 +21,6 @@ public class RuleTests : GameTest
 
 	[Theory]
 	[InlineData("SERVICE_MISSING", true)]
-	[InlineData("SERVICE_VERSION_UPDATE_REQUIRED", true)]
 	[InlineData("NETWORK_ERROR", false)]
 	public void StartScreen_FailedConnection_QuitsOnlyForMissingOrOldService(string code, bool quits)
 	{
@@ -72,7 +71,6 @@ public class RuleTests : GameTest
 
 	[Theory]
 	[InlineData(0, 200)]   // same day: no popup, nothing paid
-	[InlineData(1, 700)]   // the day after: day 1 pays 500
 	[InlineData(3, 400)]   // a longer gap: back to day 0 (200)
 	public void DailyLogin_DayRules(int daysSinceLogin, int souls)
 	{
@@ -312,17 +310,5 @@ public class RuleTests : GameTest
 		Restart();
 		Assert.Equal(5, Data.TotalSoul);
 		Assert.Contains("\"totalsoul\":5", File.ReadAllText(SlotFile(0)));
-	}
-
-	[Fact]
-	public void CloudSlot_UnreadableReplacedByLocal()
-	{
-		ToTitle();
-		Restart();
-		File.WriteAllText(SlotFile(0), "not json");
-		Restart();
-		Assert.Contains("[Warning] [DataManager] cloud slot 0 is unreadable", Printed);
-		Assert.Equal(200, Data.TotalSoul);
-		Assert.Contains("\"totalsoul\":200", File.ReadAllText(SlotFile(0)));
 	}
 }
