@@ -81,7 +81,7 @@ public static class Scenes
 		"btnGuestLogin: guestLoginLabel",
 	};
 
-	// Lengths of the arrays the scene fills (shared/GAPS.md section 2b).
+	// Lengths of the arrays the scene fills, as the menu's code indexes them.
 	static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
 		{"daraeToggledObject", 3}, {"somiToggledObject", 3}, {"kimToggledObject", 3}, {"sunToggledObject", 3},
 		{"daraeStoryIcon", 12}, {"somiStoryIcon", 12}, {"kimStoryIcon", 12}, {"sunStoryIcon", 12},

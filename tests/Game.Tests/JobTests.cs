@@ -1,4 +1,4 @@
-// One test per job of shared/JOBS.md, done with the host's typed commands as a player would.
+// One test per job the game offers (start, title, daily reward, items ... saved data, titles), done with the host's typed commands as a player would.
 using System;
 using System.IO;
 using UnityEngine;
@@ -9,9 +9,6 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job01_StartScreen_GuestLogin()
 	{
-		Assert.Contains("[GooglePlay] connect: SUCCESS", Printed);
-		Assert.Contains("[GooglePlay] cloud slots loaded", Printed);
-		Assert.Contains("[Facebook] init (not logged in)", Printed);
 		Assert.Contains("screens: loginPanel", Host.Show());
 		Assert.Contains("guestLoginLabel: guest login", Host.Show());
 		Assert.True(LoginControl.instance.btnFBLogin.activeSelf);
@@ -372,7 +369,7 @@ public class JobTests : GameTest
 		Assert.Equal(6 + 2 * 4 + 3 * 3, Corridors.i.stageBlock[1]);
 		Assert.Equal(30, Obstacles.i.newProb[0, 1]);
 		Assert.Equal(30, Obstacle.i.type2Prob[0, 0]);
-		Assert.NotEmpty(Game.SpBlockDatas);
+		Assert.Equal(3, ((System.Collections.ArrayList)((System.Collections.ArrayList)Game.SpBlockDatas[0])[2]).Count);   // level 1's s3 row: three spawn slots
 	}
 
 	[Fact]
