@@ -62,7 +62,7 @@ public static class Host
 	public static void Execute(string line)
 	{
 		Console.WriteLine("> " + line.Trim());
-		List<string> words = Split(line);
+		List<string> words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).ToList();   // words between blanks
 		if (words.Count == 0)
 			return;
 		string verb = words[0].ToLowerInvariant();
@@ -86,8 +86,7 @@ public static class Host
 				GameThrive.DeliverNotification("push", new Dictionary<string, object> { { words[1], int.Parse(words[2]) } }, true);
 				break;
 			default:
-				if (!verb.StartsWith("#"))
-					Console.WriteLine("unknown command; use tap <Component>.<method> [args], key escape, wait <s>, push soul|blood <n>, show");
+				Console.WriteLine("unknown command; use tap <Component>.<method> [args], key escape, wait <s>, push soul|blood <n>, show [object]");
 				return;
 			}
 		}
@@ -96,32 +95,6 @@ public static class Host
 			Report(e);
 		}
 		Frames(Settle);
-	}
-
-	static List<string> Split(string line)
-	{
-		List<string> words = new List<string>();
-		StringBuilder word = null;
-		bool quoted = false;
-		foreach (char ch in line.Trim())
-		{
-			if (ch == '"')
-			{
-				quoted = !quoted;
-				word = word ?? new StringBuilder();
-			}
-			else if (char.IsWhiteSpace(ch) && !quoted)
-			{
-				if (word != null)
-					words.Add(word.ToString());
-				word = null;
-			}
-			else
-				(word = word ?? new StringBuilder()).Append(ch);
-		}
-		if (word != null)
-			words.Add(word.ToString());
-		return words;
 	}
 
 	static void Report(Exception e)
@@ -202,8 +175,6 @@ public static class Host
 					values[k] = Enum.Parse(t, a, true);
 				else if (t.IsPrimitive)
 					values[k] = System.Convert.ChangeType(a, t, System.Globalization.CultureInfo.InvariantCulture);
-				else if (a == "null")
-					values[k] = null;
 				else
 				{
 					FieldInfo f = c.GetType().GetField(a, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
