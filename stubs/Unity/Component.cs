@@ -31,19 +31,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => go.GetComponent<T>();
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
-
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
-
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
 	}
 
 	public class Behaviour : Component
@@ -88,8 +76,6 @@ namespace UnityEngine
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
-
-		public void StopAllCoroutines() => Engine.StopRoutines(this);
 	}
 
 	public class YieldInstruction
@@ -103,14 +89,13 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 
-	// A running coroutine; yielding it makes another coroutine wait until it ends.
+	// A running coroutine.
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal int resumeFrame;      // not before this frame
 		internal double resumeTime;    // not before this scaled time (WaitForSeconds)
-		internal Coroutine waitFor;    // not before this one is done
 		internal bool done;
 	}
 }

@@ -119,11 +119,6 @@ namespace UnityEngine
 					Call(c, "Update");
 			}
 			StepRoutines();
-			foreach (Component c in live.ToArray())
-			{
-				if (c.started && c.isOn && !c.dead)
-					Call(c, "LateUpdate");
-			}
 			DestroyDoomed();
 			keysDown.Clear();
 		}
@@ -276,21 +271,14 @@ namespace UnityEngine
 			MethodInfo m = FindCallback(c.GetType(), name);
 			if (m == null)
 				return;
-			object result;
 			try
 			{
-				result = m.Invoke(c, null);
+				m.Invoke(c, null);
 			}
 			catch (TargetInvocationException e)
 			{
 				Report(e.InnerException ?? e, c.GetType().Name + "." + name);
-				return;
 			}
-			// Start (or another message) written as a coroutine runs as one.
-			IEnumerator routine = result as IEnumerator;
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (routine != null && mb != null)
-				StartRoutine(mb, routine);
 		}
 
 		static void Report(Exception e, string where)
@@ -307,14 +295,9 @@ namespace UnityEngine
 		{
 			if (routine == null)
 				return null;
-			if (owner.dead || ReferenceEquals(owner.go, null) || !owner.go.activeInHierarchy)
-			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
-				return null;
-			}
 			Coroutine r = new Coroutine();
 			r.owner = owner;
-			r.stack.Push(routine);
+			r.routine = routine;
 			if (owner.routines == null)
 				owner.routines = new List<Coroutine>();
 			owner.routines.Add(r);
@@ -339,47 +322,29 @@ namespace UnityEngine
 				r.owner.routines.Remove(r);
 		}
 
-		// Runs one step: up to the next yield (a yielded IEnumerator runs nested, at once).
+		// Runs one step: up to the next yield.
 		static void Step(Coroutine r)
 		{
-			while (!r.done)
+			bool more;
+			try
 			{
-				if (r.stack.Count == 0)
-				{
-					Finish(r);
-					return;
-				}
-				IEnumerator top = r.stack.Peek();
-				bool more;
-				try
-				{
-					more = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Report(e, r.owner.GetType().Name + " coroutine " + top.GetType().Name);
-					Finish(r);
-					return;
-				}
-				if (!more)
-				{
-					r.stack.Pop();
-					continue;
-				}
-				object yielded = top.Current;
-				IEnumerator nested = yielded as IEnumerator;
-				if (nested != null)
-				{
-					r.stack.Push(nested);
-					continue;
-				}
-				// null or anything else: the next frame; WaitForSeconds: also that much scaled time.
-				r.resumeFrame = frameCount + 1;
-				r.waitFor = yielded as Coroutine;
-				WaitForSeconds wait = yielded as WaitForSeconds;
-				r.resumeTime = wait == null ? 0 : time + wait.seconds;
+				more = r.routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Report(e, r.owner.GetType().Name + " coroutine " + r.routine.GetType().Name);
+				Finish(r);
 				return;
 			}
+			if (!more)
+			{
+				Finish(r);
+				return;
+			}
+			// null or anything else: the next frame; WaitForSeconds: also that much scaled time.
+			r.resumeFrame = frameCount + 1;
+			WaitForSeconds wait = r.routine.Current as WaitForSeconds;
+			r.resumeTime = wait == null ? 0 : time + wait.seconds;
 		}
 
 		static void StepRoutines()
@@ -394,7 +359,7 @@ namespace UnityEngine
 					continue;
 				}
 				// The small tolerance absorbs float rounding of summed frame times.
-				if (frameCount < r.resumeFrame || time + 1e-5 < r.resumeTime || (r.waitFor != null && !r.waitFor.done))
+				if (frameCount < r.resumeFrame || time + 1e-5 < r.resumeTime)
 					continue;
 				Step(r);
 			}
@@ -407,11 +372,6 @@ namespace UnityEngine
 		{
 			if (obj == null || obj.doomed)
 				return;
-			if (obj is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-				return;
-			}
 			obj.doomed = true;
 			doomed.Add(obj);
 		}
@@ -539,16 +499,6 @@ namespace UnityEngine
 				if (m.GetParameters().Length == 0)
 					return m;
 			}
-			if (!hasValue)
-			{
-				// A one-parameter receiver called without a value gets the parameter type's default.
-				foreach (MethodInfo m in methods)
-				{
-					Type p = m.GetParameters()[0].ParameterType;
-					args = new object[] { p.IsValueType ? Activator.CreateInstance(p) : null };
-					return m;
-				}
-			}
 			return null;
 		}
 
@@ -606,8 +556,6 @@ namespace UnityEngine
 
 		internal static Object Instantiate(Object original, Transform parent)
 		{
-			if (original == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject g = original as GameObject;
 			Component comp = original as Component;
@@ -629,8 +577,6 @@ namespace UnityEngine
 
 		internal static GameObject CloneTree(GameObject src, Transform parent)
 		{
-			if (src == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
 			return CloneTree(src, parent, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
 		}
 

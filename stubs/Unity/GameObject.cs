@@ -32,8 +32,6 @@ namespace UnityEngine
 
 		public Transform transform => mTransform;
 
-		public GameObject gameObject => this;
-
 		public bool activeSelf => active;
 
 		public bool activeInHierarchy

@@ -39,8 +39,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object x, Object y) => !(x == y);
 
-		public static implicit operator bool(Object o) => !IsNull(o);
-
 		// Equal to null once destroyed; otherwise the same object only (so lists can find destroyed objects).
 		public override bool Equals(object other)
 		{
@@ -51,12 +49,8 @@ namespace UnityEngine
 
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-		public override string ToString() => name + " (" + GetType().FullName + ")";
-
 		public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj);
 
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null);
-
-		public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent);
 	}
 }

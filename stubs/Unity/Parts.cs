@@ -25,7 +25,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name { get; internal set; }
 		public float speed { get; set; } = 1f;
 	}
 
@@ -50,7 +49,7 @@ namespace UnityEngine
 				AnimationState state;
 				if (!states.TryGetValue(name, out state))
 				{
-					state = new AnimationState { name = name };
+					state = new AnimationState();
 					states[name] = state;
 				}
 				return state;
@@ -65,8 +64,6 @@ namespace UnityEngine
 		public bool isPlaying => playing;
 
 		public void Play() => playing = true;
-
-		public void Stop() => playing = false;
 	}
 
 	public class Collider : Component
@@ -87,10 +84,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D()
-		{
-		}
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
@@ -106,8 +99,5 @@ namespace UnityEngine
 	// Data assets; the host fills them (from JSON) and registers them.
 	public class ScriptableObject : Object
 	{
-		public ScriptableObject()
-		{
-		}
 	}
 }

@@ -12,48 +12,22 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		Menu = 319
+		Escape = 27
 	}
 
 	public enum SystemLanguage
 	{
-		Arabic,
-		Chinese,
-		ChineseSimplified,
-		ChineseTraditional,
-		Dutch,
 		English,
-		French,
-		German,
-		Indonesian,
-		Italian,
-		Japanese,
 		Korean,
-		Portuguese,
-		Russian,
-		Spanish,
-		Thai,
-		Turkish,
-		Vietnamese,
 		Unknown
 	}
 
 	public static class Time
 	{
-		public static float time => (float)Engine.time;
-
 		// Seconds of the current frame, times timeScale.
 		public static float deltaTime => Engine.deltaTime;
 
 		public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
-
-		public static int frameCount => Engine.frameCount;
 
 		public static float timeScale
 		{

@@ -30,14 +30,6 @@ namespace UnityEngine
 		{
 			if (newParent == parentTransform)
 				return;
-			for (Transform t = newParent; t != null; t = t.parentTransform)
-			{
-				if (t == this)
-				{
-					Debug.LogError("Cannot make " + name + " a child of its own child " + newParent.name);
-					return;
-				}
-			}
 			Vector3 world = position;
 			bool wasActive = go.activeInHierarchy;
 			if (parentTransform != null)
