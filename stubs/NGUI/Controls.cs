@@ -46,13 +46,13 @@ public class UIScrollView : MonoBehaviour
 
 public class UIProgressBar : UIWidgetContainer
 {
-	float mValue;
+	float clampedValue;
 
 	// Kept between 0 and 1, as the bar shows it.
 	public float value
 	{
-		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		get { return clampedValue; }
+		set { clampedValue = Mathf.Clamp01(value); }
 	}
 }
 

@@ -14,8 +14,6 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	Material mMaterial;
-
 	public Color color { get; set; } = Color.white;
 	public int width { get; set; } = 100;
 	public int height { get; set; } = 100;
@@ -29,23 +27,6 @@ public class UIWidget : UIRect
 			Color c = color;
 			c.a = value;
 			color = c;
-		}
-	}
-
-	public virtual Material material
-	{
-		get { return mMaterial; }
-		set { mMaterial = value; }
-	}
-
-	public virtual Texture mainTexture
-	{
-		get { return mMaterial == null ? null : mMaterial.mainTexture; }
-		set
-		{
-			if (mMaterial == null)
-				mMaterial = new Material();
-			mMaterial.mainTexture = value;
 		}
 	}
 }
@@ -65,36 +46,15 @@ public class UILabel : UIWidget
 	public string text { get; set; } = "";
 }
 
-// Shows one texture. Setting mainTexture or material.mainTexture: the later one is what mainTexture returns.
+// Shows one texture: its material's, so setting mainTexture or material.mainTexture is the same.
 public class UITexture : UIBasicSprite
 {
-	Texture mTexture;
-	Material mMat;
+	public Material material { get; } = new Material();
 
-	public override Texture mainTexture
+	public Texture mainTexture
 	{
-		get { return mMat != null && mMat.mainTexture != null ? mMat.mainTexture : mTexture; }
-		set
-		{
-			mTexture = value;
-			if (mMat != null)
-				mMat.mainTexture = value;
-		}
-	}
-
-	public override Material material
-	{
-		get
-		{
-			if (mMat == null)
-			{
-				mMat = new Material();
-				mMat.name = "UITexture material";
-				mMat.mainTexture = mTexture;
-			}
-			return mMat;
-		}
-		set { mMat = value; }
+		get { return material.mainTexture; }
+		set { material.mainTexture = value; }
 	}
 }
 
