@@ -21,15 +21,8 @@ public static class AndroidNative
 
 public static class SA_StatusBar
 {
-	private static string shown = "";
-
 	public static string text
 	{
-		get { return shown; }
-		set
-		{
-			shown = value;
-			Console.WriteLine("[AndroidNative] status: " + value);
-		}
+		set { Console.WriteLine("[AndroidNative] status: " + value); }
 	}
 }

@@ -47,19 +47,9 @@ public static class ES2
 	// "Gamedata.txt?tag=bgmon" -> path of Gamedata.txt in the data folder, tag "bgmon" (no tag: "").
 	private static string PathOf(string identifier, out string tag)
 	{
-		int q = identifier.IndexOf('?');
+		int q = identifier.IndexOf("?tag=");
 		string file = q < 0 ? identifier : identifier.Substring(0, q);
-		tag = "";
-		if (q >= 0)
-		{
-			foreach (string part in identifier.Substring(q + 1).Split('&'))
-			{
-				if (part.StartsWith("tag="))
-				{
-					tag = part.Substring(4);
-				}
-			}
-		}
+		tag = q < 0 ? "" : identifier.Substring(q + 5);
 		return Path.Combine(Application.persistentDataPath, file);
 	}
 
@@ -76,7 +66,6 @@ public static class ES2
 		file[tag] = value;
 		string path = PathOf(identifier, out tag);
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
-		File.WriteAllText(path + ".tmp", file.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
-		File.Move(path + ".tmp", path, true);
+		File.WriteAllText(path, file.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
 	}
 }

@@ -8,15 +8,11 @@ public delegate void DataEventHandlerFunction(CEvent e);
 
 public class CEvent
 {
-	public string name { get; private set; }
 	public object data { get; private set; }
-	public EventDispatcher dispatcher { get; private set; }
 
-	public CEvent(string name, object data, EventDispatcher dispatcher)
+	public CEvent(object data)
 	{
-		this.name = name;
 		this.data = data;
-		this.dispatcher = dispatcher;
 	}
 }
 
@@ -57,7 +53,7 @@ public class EventDispatcher : MonoBehaviour
 		{
 			return;
 		}
-		CEvent e = new CEvent(eventName, data, this);
+		CEvent e = new CEvent(data);
 		foreach (Delegate handler in list.ToArray())
 		{
 			if (handler is EventHandlerFunction)

@@ -38,8 +38,7 @@ public class iTween : MonoBehaviour
 		tween.to = (Vector3)args["position"];
 		tween.duration = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
 		tween.elapsed = 0f;
-		object holder = args["oncompletetarget"];
-		tween.completeTarget = holder is Component ? ((Component)holder).gameObject : holder as GameObject ?? target;
+		tween.completeTarget = args["oncompletetarget"] as GameObject ?? target;
 		tween.completeMessage = args["oncomplete"] as string;
 		tween.moving = true;
 	}
