@@ -57,8 +57,10 @@ public class LoginControl : MonoBehaviour
 	private void OnPlayerDisconnected()
 	{
 		btnFBLogin.SetActive(false);
+		btnGuestLogin.SetActive(true);
 		loading.SetActive(false);
 		guestLoginLabel.text = "Google+";
+		isGConnected = false;
 	}
 
 	/// <summary>

@@ -42,6 +42,11 @@ public class RuleTests : GameTest
 		Environment.SetEnvironmentVariable("GAME_GOOGLE_PLAY_RESULT", null);
 		Run("tap LoginControl.requestGuestLogin");
 		Assert.Contains("guestLoginLabel: guest login", Host.Show());
+		// A lost connection shows the guest button, which then connects again.
+		GooglePlayConnection.instance.dispatch("player_disconnected");
+		Assert.Contains("guestLoginLabel: Google+", Host.Show());
+		Run("tap LoginControl.requestGuestLogin");
+		Assert.Contains("guestLoginLabel: guest login", Host.Show());
 		Run("tap LoginControl.requestGuestLogin");
 		Assert.Contains("[host] menu scene loaded", Printed);
 	}
