@@ -5460,11 +5460,11 @@ public class MenuControl : MonoBehaviour {
 	/// </summary>
 	public void CheckViewMission()
 	{
+		pastM12 = -1;
+		presentM12 = -1;
 		switch(DataControl.i.selectedCharacter)
 		{
 		case 0:
-			// pastM12 and presentM12 are not reset here, so a character with no completed story
-			// keeps the values from the previous call.
 			for(int i = 0; i < 12; i++)
 			{
 				if(DataControl.i.daraeM12[i])

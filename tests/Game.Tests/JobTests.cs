@@ -153,6 +153,10 @@ public class JobTests : GameTest
 		Run("tap MenuControl.ToResultPanel");
 		Assert.True(Menu.viewMissionPopup.activeSelf);
 		Assert.Equal("Darae mission 0", Menu.viewMission2.text);
+		// A later check for a character with no story done opens no story popup.
+		Data.SomiUnlocked = true;
+		Run("tap MenuControl.CloseViewMission true", "tap MenuControl.CloseViewMissionReward", "tap Player.SelectCharacter 1", "tap MenuControl.ToResultPanel");
+		Assert.False(Menu.viewMissionPopup.activeSelf);
 		Restart();
 		ToMenu();
 		Assert.True(Data.DaraeM[0]);
