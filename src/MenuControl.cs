@@ -2750,7 +2750,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(false);
 				}
 				else
@@ -2760,7 +2760,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(true);
 				}
 
@@ -2843,7 +2843,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(false);
 				}
 				else
@@ -2853,7 +2853,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(true);
 				}
 
@@ -2930,7 +2930,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(false);
 				}
 				else
@@ -2940,7 +2940,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(true);
 				}
 				storyIllust.mainTexture = null;
@@ -3015,7 +3015,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(false);
 				}
 				else
@@ -3025,7 +3025,7 @@ public class MenuControl : MonoBehaviour {
 					mission2Box.SetActive(true);
 					mission3Box.SetActive(true);
 					mission1PurchaseButton.SetActive(true);
-					mission1PurchaseButton.SetActive(true);
+					mission2PurchaseButton.SetActive(true);
 					mission3PurchaseButton.SetActive(true);
 				}
 				storyIllust.mainTexture = null;
