@@ -96,14 +96,11 @@ public class MailBoxControl : MonoBehaviour
 
 	public void rePositionGrid()
 	{
-		// Each row after the first goes 170 below the previous one. Index is reset to the row's
-		// position to match the shifted MbPresents.
+		// Rows go back to 180 units apart from the top, as setMBItems places them. Index is reset
+		// to the row's position to match the shifted MbPresents.
 		for (int i=0; i<itemsGrid.transform.childCount; i++) {
 			Transform tr = itemsGrid.transform.GetChild(i);
-			if (i > 0) {
-				Transform prev = itemsGrid.transform.GetChild(i-1);
-				tr.localPosition = new Vector3(tr.localPosition.x, prev.localPosition.y-170, tr.localPosition.z);
-			}
+			tr.localPosition = new Vector3(tr.localPosition.x, -180 * i, tr.localPosition.z);
 			tr.GetComponent<MBItem>().Index = i;
 		}
 	}
