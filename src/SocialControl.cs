@@ -34,6 +34,7 @@ public class SocialControl : MonoBehaviour
     void OnEnable()
     {
         DataManager.instance.FBEventReceiver = gameObject;
+        hOperatedFBLogin = false;
         OnInit();
     }
 
