@@ -41,19 +41,6 @@ public class DataControl : MonoBehaviour
 	public bool slot3Item;
 	public int[] itemPrice = {2000, 4000, 3000, 3000, 4000, 5000};
 	
-	public readonly int n0 = 0;
-	public readonly int n1 = 1;
-	public readonly int n2 = 2;
-	public readonly int n3 = 3;
-	public readonly int n4 = 4;
-	public readonly int n5 = 5;
-	public readonly int n6 = 6;
-	public readonly int n7 = 7;
-	public readonly int n8 = 8;
-	public readonly int n9 = 9;
-	public readonly int n10 = 10;
-	public readonly int n11 = 11;
-	
 	public UILabel[] daraeTitle = new UILabel[12];
 	public UILabel[] daraeMission = new UILabel[34];
 	public UILabel[] somiTitle = new UILabel[12];
@@ -1897,7 +1884,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.DaraeM[11] = true;
 				MenuControl.i.PopUpMissionAchieved(0,11);
 			}
-			if(daraeM12[3]&&!DataManager.instance.DaraeM[12]&&usedShield[this.n0]>0)
+			if(daraeM12[3]&&!DataManager.instance.DaraeM[12]&&usedShield[0]>0)
 			{
 				DataManager.instance.DaraeM[12] = true;
 				MenuControl.i.PopUpMissionAchieved(0,12);
@@ -1907,7 +1894,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.DaraeM[14] = true;
 				MenuControl.i.PopUpMissionAchieved(0,14);
 			}
-			if(daraeM12[4]&&!DataManager.instance.DaraeM[15]&&usedMagnet[this.n0]>0)
+			if(daraeM12[4]&&!DataManager.instance.DaraeM[15]&&usedMagnet[0]>0)
 			{
 				DataManager.instance.DaraeM[15] = true;
 				MenuControl.i.PopUpMissionAchieved(0,15);
@@ -1917,7 +1904,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.DaraeM[17] = true;
 				MenuControl.i.PopUpMissionAchieved(0,17);
 			}
-			if(daraeM12[5]&&!DataManager.instance.DaraeM[18]&&usedBoost[this.n0]>0)
+			if(daraeM12[5]&&!DataManager.instance.DaraeM[18]&&usedBoost[0]>0)
 			{
 				DataManager.instance.DaraeM[18] = true;
 				MenuControl.i.PopUpMissionAchieved(0,18);
@@ -1969,12 +1956,12 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SomiM[1] = true;
 				MenuControl.i.PopUpMissionAchieved(1,1);
 			}
-			if(!DataManager.instance.SomiM[2]&&avoidedShutter[this.n1]>1)
+			if(!DataManager.instance.SomiM[2]&&avoidedShutter[1]>1)
 			{
 				DataManager.instance.SomiM[2] = true;
 				MenuControl.i.PopUpMissionAchieved(1,2);
 			}
-			if(somiM12[0]&&!DataManager.instance.SomiM[4]&&dieByShutter[this.n1]>0)
+			if(somiM12[0]&&!DataManager.instance.SomiM[4]&&dieByShutter[1]>0)
 			{
 				DataManager.instance.SomiM[4] = true;
 				MenuControl.i.PopUpMissionAchieved(1,4);
@@ -1984,7 +1971,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SomiM[5] = true;
 				MenuControl.i.PopUpMissionAchieved(1,5);
 			}
-			if(somiM12[1]&&!DataManager.instance.SomiM[7]&&dieByEasel[this.n1]>0)
+			if(somiM12[1]&&!DataManager.instance.SomiM[7]&&dieByEasel[1]>0)
 			{
 				DataManager.instance.SomiM[7] = true;
 				MenuControl.i.PopUpMissionAchieved(1,7);
@@ -1994,17 +1981,17 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SomiM[8] = true;
 				MenuControl.i.PopUpMissionAchieved(1,8);
 			}
-			if(somiM12[2]&&!DataManager.instance.SomiM[10]&&avoidedPot[this.n1]>2)
+			if(somiM12[2]&&!DataManager.instance.SomiM[10]&&avoidedPot[1]>2)
 			{
 				DataManager.instance.SomiM[10] = true;
 				MenuControl.i.PopUpMissionAchieved(1,10);
 			}
-			if(somiM12[2]&&!DataManager.instance.SomiM[11]&&usedSlow[this.n1]>0)
+			if(somiM12[2]&&!DataManager.instance.SomiM[11]&&usedSlow[1]>0)
 			{
 				DataManager.instance.SomiM[11] = true;
 				MenuControl.i.PopUpMissionAchieved(1,11);
 			}
-			if(somiM12[3]&&!DataManager.instance.SomiM[13]&&avoidedStove[this.n1]>4)
+			if(somiM12[3]&&!DataManager.instance.SomiM[13]&&avoidedStove[1]>4)
 			{
 				DataManager.instance.SomiM[13] = true;
 				MenuControl.i.PopUpMissionAchieved(1,13);
@@ -2014,7 +2001,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SomiM[14] = true;
 				MenuControl.i.PopUpMissionAchieved(1,14);
 			}
-			if(somiM12[4]&&!DataManager.instance.SomiM[16]&&usedSoulPlus[this.n1]>0)
+			if(somiM12[4]&&!DataManager.instance.SomiM[16]&&usedSoulPlus[1]>0)
 			{
 				DataManager.instance.SomiM[16] = true;
 				MenuControl.i.PopUpMissionAchieved(1,16);
@@ -2024,7 +2011,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SomiM[17] = true;
 				MenuControl.i.PopUpMissionAchieved(1,17);
 			}
-			if(somiM12[5]&&!DataManager.instance.SomiM[19]&&usedScorePlus[this.n1]>0)
+			if(somiM12[5]&&!DataManager.instance.SomiM[19]&&usedScorePlus[1]>0)
 			{
 				DataManager.instance.SomiM[19] = true;
 				MenuControl.i.PopUpMissionAchieved(1,19);
@@ -2086,12 +2073,12 @@ public class DataControl : MonoBehaviour
 			}
 			break;
 		case 2:
-			if(!DataManager.instance.KimM[0]&&dieByDesk[this.n2]>1)
+			if(!DataManager.instance.KimM[0]&&dieByDesk[2]>1)
 			{
 				DataManager.instance.KimM[0] = true;
 				MenuControl.i.PopUpMissionAchieved(2,0);
 			}
-			if(!DataManager.instance.KimM[1]&&dieByPot[this.n2]>1)
+			if(!DataManager.instance.KimM[1]&&dieByPot[2]>1)
 			{
 				DataManager.instance.KimM[1] = true;
 				MenuControl.i.PopUpMissionAchieved(2,1);
@@ -2101,7 +2088,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.KimM[2] = true;
 				MenuControl.i.PopUpMissionAchieved(2,2);
 			}
-			if(kimM12[0]&&!DataManager.instance.KimM[4]&&dieByFall[this.n2]>1)
+			if(kimM12[0]&&!DataManager.instance.KimM[4]&&dieByFall[2]>1)
 			{
 				DataManager.instance.KimM[4] = true;
 				MenuControl.i.PopUpMissionAchieved(2,4);
@@ -2116,32 +2103,32 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.KimM[7] = true;
 				MenuControl.i.PopUpMissionAchieved(2,7);
 			}
-			if(kimM12[1]&&!DataManager.instance.KimM[8]&&avoidedStatue[this.n2]>2)
+			if(kimM12[1]&&!DataManager.instance.KimM[8]&&avoidedStatue[2]>2)
 			{
 				DataManager.instance.KimM[8] = true;
 				MenuControl.i.PopUpMissionAchieved(2,8);
 			}
-			if(kimM12[2]&&!DataManager.instance.KimM[10]&&avoidedRoot[this.n2]>2)
+			if(kimM12[2]&&!DataManager.instance.KimM[10]&&avoidedRoot[2]>2)
 			{
 				DataManager.instance.KimM[10] = true;
 				MenuControl.i.PopUpMissionAchieved(2,10);
 			}
-			if(kimM12[2]&&!DataManager.instance.KimM[11]&&usedShield[this.n2]>1)
+			if(kimM12[2]&&!DataManager.instance.KimM[11]&&usedShield[2]>1)
 			{
 				DataManager.instance.KimM[11] = true;
 				MenuControl.i.PopUpMissionAchieved(2,11);
 			}
-			if(kimM12[3]&&!DataManager.instance.KimM[13]&&avoidedOrgan[this.n2]>2)
+			if(kimM12[3]&&!DataManager.instance.KimM[13]&&avoidedOrgan[2]>2)
 			{
 				DataManager.instance.KimM[13] = true;
 				MenuControl.i.PopUpMissionAchieved(2,13);
 			}
-			if(kimM12[3]&&!DataManager.instance.KimM[14]&&usedBoost[this.n2]>1)
+			if(kimM12[3]&&!DataManager.instance.KimM[14]&&usedBoost[2]>1)
 			{
 				DataManager.instance.KimM[14] = true;
 				MenuControl.i.PopUpMissionAchieved(2,14);
 			}
-			if(kimM12[4]&&!DataManager.instance.KimM[16]&&usedMagnet[this.n2]>1)
+			if(kimM12[4]&&!DataManager.instance.KimM[16]&&usedMagnet[2]>1)
 			{
 				DataManager.instance.KimM[16] = true;
 				MenuControl.i.PopUpMissionAchieved(2,16);
@@ -2213,12 +2200,12 @@ public class DataControl : MonoBehaviour
 			}
 			break;
 		case 3:
-			if(!DataManager.instance.SunM[0]&&dieByStove[this.n3]>2)
+			if(!DataManager.instance.SunM[0]&&dieByStove[3]>2)
 			{
 				DataManager.instance.SunM[0] = true;
 				MenuControl.i.PopUpMissionAchieved(3,0);
 			}
-			if(!DataManager.instance.SunM[1]&&dieByOrgan[this.n3]>2)
+			if(!DataManager.instance.SunM[1]&&dieByOrgan[3]>2)
 			{
 				DataManager.instance.SunM[1] = true;
 				MenuControl.i.PopUpMissionAchieved(3,1);
@@ -2228,7 +2215,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SunM[2] = true;
 				MenuControl.i.PopUpMissionAchieved(3,2);
 			}
-			if(sunM12[0]&&!DataManager.instance.SunM[4]&&dieByLight[this.n3]>2)
+			if(sunM12[0]&&!DataManager.instance.SunM[4]&&dieByLight[3]>2)
 			{
 				DataManager.instance.SunM[4] = true;
 				MenuControl.i.PopUpMissionAchieved(3,4);
@@ -2243,32 +2230,32 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SunM[7] = true;
 				MenuControl.i.PopUpMissionAchieved(3,7);
 			}
-			if(sunM12[1]&&!DataManager.instance.SunM[8]&&avoidedEasel[this.n3]>4)
+			if(sunM12[1]&&!DataManager.instance.SunM[8]&&avoidedEasel[3]>4)
 			{
 				DataManager.instance.SunM[8] = true;
 				MenuControl.i.PopUpMissionAchieved(3,8);
 			}
-			if(sunM12[2]&&!DataManager.instance.SunM[10]&&avoidedDesk[this.n3]>4)
+			if(sunM12[2]&&!DataManager.instance.SunM[10]&&avoidedDesk[3]>4)
 			{
 				DataManager.instance.SunM[10] = true;
 				MenuControl.i.PopUpMissionAchieved(3,10);
 			}
-			if(sunM12[2]&&!DataManager.instance.SunM[11]&&usedSlow[this.n3]>1)
+			if(sunM12[2]&&!DataManager.instance.SunM[11]&&usedSlow[3]>1)
 			{
 				DataManager.instance.SunM[11] = true;
 				MenuControl.i.PopUpMissionAchieved(3,11);
 			}
-			if(sunM12[3]&&!DataManager.instance.SunM[13]&&avoidedLight[this.n3]>4)
+			if(sunM12[3]&&!DataManager.instance.SunM[13]&&avoidedLight[3]>4)
 			{
 				DataManager.instance.SunM[13] = true;
 				MenuControl.i.PopUpMissionAchieved(3,13);
 			}
-			if(sunM12[3]&&!DataManager.instance.SunM[14]&&usedSoulPlus[this.n3]>1)
+			if(sunM12[3]&&!DataManager.instance.SunM[14]&&usedSoulPlus[3]>1)
 			{
 				DataManager.instance.SunM[14] = true;
 				MenuControl.i.PopUpMissionAchieved(3,14);
 			}
-			if(sunM12[4]&&!DataManager.instance.SunM[16]&&usedScorePlus[this.n3]>1)
+			if(sunM12[4]&&!DataManager.instance.SunM[16]&&usedScorePlus[3]>1)
 			{
 				DataManager.instance.SunM[16] = true;
 				MenuControl.i.PopUpMissionAchieved(3,16);
@@ -2338,7 +2325,7 @@ public class DataControl : MonoBehaviour
 				DataManager.instance.SunM[34] = true;
 				MenuControl.i.PopUpMissionAchieved(3,34);
 			}
-			if(sunM12[10]&&!DataManager.instance.SunM[35]&&selectedCostume[this.n3]==1&&distanceWith4Gauges>2000)
+			if(sunM12[10]&&!DataManager.instance.SunM[35]&&selectedCostume[3]==1&&distanceWith4Gauges>2000)
 			{
 				DataManager.instance.SunM[35] = true;
 				MenuControl.i.PopUpMissionAchieved(3,35);
