@@ -381,7 +381,7 @@ public class MenuControl : MonoBehaviour {
 	public adreserve6		_adreserve6;
 	public adreserve7		_adreserve7;
 	public adreserve8		_adreserve8;
-	private bool 			searcdedCode;
+	private bool 			searchedCode;
 
 	/// <summary>
 	/// Registers the single instance other scripts reach through MenuControl.i; it runs in Awake so
@@ -6019,7 +6019,7 @@ public class MenuControl : MonoBehaviour {
 		
 		AndroidNative.ShowPreloader("코드 확인 중", "잠시만 기다려 주십시오");
 		
-		searcdedCode = false;
+		searchedCode = false;
 		
 		StartCoroutine(searchRsvCode(strInput));
 	}
@@ -6033,37 +6033,37 @@ public class MenuControl : MonoBehaviour {
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode2(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode3(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode4(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode5(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode6(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode7(strInput);
 		yield return true;
 		System.GC.Collect();
 		
-		if (searcdedCode == false)
+		if (searchedCode == false)
 			searchRsvCode8(strInput);
 		yield return true;
 		System.GC.Collect();
@@ -6076,7 +6076,7 @@ public class MenuControl : MonoBehaviour {
 	/// </summary>
 	private void endSearchRsvCode() {
 		AndroidNative.HidePreloader ();
-		if (searcdedCode == false) {
+		if (searchedCode == false) {
 			AndroidNative.showMessage("코드 인증 실패", "입력하신 코드를 확인해 주십시오.");
 		}
 	}
@@ -6088,7 +6088,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve1Data a in _adreserve1.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6099,7 +6099,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve2Data a in _adreserve2.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6111,7 +6111,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve3Data a in _adreserve3.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6123,7 +6123,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve4Data a in _adreserve4.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6134,7 +6134,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve5Data a in _adreserve5.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6146,7 +6146,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve6Data a in _adreserve6.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6157,7 +6157,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve7Data a in _adreserve7.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}
@@ -6168,7 +6168,7 @@ public class MenuControl : MonoBehaviour {
 		foreach(adreserve8Data a in _adreserve8.dataArray) {
 			if (a.CODE.CompareTo(strInput) == 0)
 			{
-					searcdedCode = true;
+					searchedCode = true;
 					showRewardPopup(null, PopupReward.RewardType.Reward_ReservedCode, DataManager.instance.ReservedRwValue, "블러드 보상", "blood_6", DataManager.instance.ReservedRwValue+" 블러드", "button",  "보상받기");
 					break;
 			}

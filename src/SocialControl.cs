@@ -7,7 +7,7 @@ using UnityEngine;
 public class SocialControl : MonoBehaviour 
 {
     public static SocialControl instance;
-    bool IsAuntifivated;
+    bool IsAuthenticated;
     public GameObject loginRoot;
     public GameObject rankRoot;
     public GameObject rankItem;
@@ -83,7 +83,7 @@ public class SocialControl : MonoBehaviour
     bool hOperatedFBLogin = false;
     public void OnAuth()
     {
-        IsAuntifivated = true;
+        IsAuthenticated = true;
         // The reward popup opens only after a login the player started here and only while the
         // one-time reward is still unclaimed, so an automatic login on opening the screen never
         // offers it.
