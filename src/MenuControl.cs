@@ -668,7 +668,7 @@ public class MenuControl : MonoBehaviour {
 		// [-aspect, +aspect]; for example, at 1920x1080 (aspect ≈ 1.778) a point at the screen
 		// centre gives x = 0. y maps the screen height onto 39.55..41.55, a vertical offset that
 		// is tied to where the UI sits in the scene.
-		bonusSoul.transform.position = new Vector3(((float)-1 * Screen.width /Screen.height) + 2 * ((float)Screen.width/Screen.height) * (float)(uiPosition.x/Screen.width),
+		bonusSoul.transform.position = new Vector3(((float)-1 * Screen.width /Screen.height) + 2 * ((float)Screen.width/Screen.height) * (uiPosition.x/Screen.width),
 		                                           39.55f + (2 * (uiPosition.y / Screen.height)),
 		                                           0);
 		Vector3 target = new Vector3(bonusSoul.transform.position.x, bonusSoul.transform.position.y + 0.1f, 0);
