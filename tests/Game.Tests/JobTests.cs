@@ -7,7 +7,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_StartScreen_GuestLogin()
+	public void StartScreen_GuestLogin()
 	{
 		Assert.Contains("screens: loginPanel", Host.Show());
 		Assert.Contains("guestLoginLabel: guest login", Host.Show());
@@ -18,7 +18,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_TitleScreen_Opens()
+	public void TitleScreen_Opens()
 	{
 		ToMenu();
 		string shown = Host.Show();
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_DailyReward_PaidAndRecorded()
+	public void DailyReward_PaidAndRecorded()
 	{
 		ToMenu();
 		Run("tap PopupLink.open");
@@ -41,7 +41,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Items_BuyEquipUnequipSlot()
+	public void Items_BuyEquipUnequipSlot()
 	{
 		ToTitle();
 		Data.TotalSoul = 20000;
@@ -65,7 +65,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_PowerUps_BuyNextLevel()
+	public void PowerUps_BuyNextLevel()
 	{
 		ToTitle();
 		Data.TotalSoul = 1000;
@@ -77,7 +77,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Characters_PreviewAndBuy()
+	public void Characters_PreviewAndBuy()
 	{
 		ToTitle();
 		Data.TotalSoul = 75000;
@@ -93,7 +93,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_Costumes_BuyAndSelect()
+	public void Costumes_BuyAndSelect()
 	{
 		ToTitle();
 		Data.TotalSoul = 75000;
@@ -115,7 +115,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Story_DetailAndBuyMissions()
+	public void Story_DetailAndBuyMissions()
 	{
 		ToTitle();
 		Data.DaraeM[0] = true;
@@ -140,7 +140,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Missions_AndAchievements()
+	public void Missions_AndAchievements()
 	{
 		ToTitle();
 		Data.TutorialPassed = true;   // the run's tutorial, as the running game sets it
@@ -163,7 +163,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Run_HudItemPause()
+	public void Run_HudItemPause()
 	{
 		ToTitle();
 		Data.Item1 = 1;
@@ -195,7 +195,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_GameOver_ToResult()
+	public void GameOver_ToResult()
 	{
 		ToTitle();
 		Run("tap MainControl.StartGame");
@@ -217,7 +217,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_Options_SavedOnLeaving()
+	public void Options_SavedOnLeaving()
 	{
 		ToTitle();
 		Run("tap MenuControl.ToOptionPanel");
@@ -237,7 +237,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_CouponCode_Pays()
+	public void CouponCode_Pays()
 	{
 		ToTitle();
 		Run("tap MenuControl.ToOptionPanel", "tap MenuControl.checkReserveCode RUNNER-A1");
@@ -250,7 +250,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Shop_TradeAndBuy()
+	public void Shop_TradeAndBuy()
 	{
 		ToTitle();
 		Data.TotalBlood = 5;
@@ -269,7 +269,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_Mailbox_Receive()
+	public void Mailbox_Receive()
 	{
 		ToTitle();
 		Data.reportAchievement(MbPresent.AchieveType.soul);           // 500 souls
@@ -290,7 +290,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_RewardPopups_VideoOnce()
+	public void RewardPopups_VideoOnce()
 	{
 		ToTitle();
 		Run("tap MenuControl.showVodPopup", "tap PopupLink.open");
@@ -304,7 +304,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Social_LoginRankingInvite()
+	public void Social_LoginRankingInvite()
 	{
 		string friends = Path.Combine(dir, "friends.json");
 		File.WriteAllText(friends, "[{\"id\":\"1\",\"name\":\"Ann\",\"rank\":1,\"score\":1200},{\"id\":\"2\",\"name\":\"Bo\",\"rank\":2,\"score\":900}]");
@@ -328,7 +328,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Quit_AsksSavesQuits()
+	public void Quit_AsksSavesQuits()
 	{
 		ToTitle();
 		Run("key escape");
@@ -346,7 +346,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_PushAndNotice()
+	public void PushAndNotice()
 	{
 		ToTitle();
 		Run("push soul 300");
@@ -365,7 +365,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_BalanceData_Loaded()
+	public void BalanceData_Loaded()
 	{
 		ToMenu();
 		Assert.Equal(6, Corridors.i.stage1S[1]);
@@ -377,7 +377,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_SavedData_SurvivesRestart()
+	public void SavedData_SurvivesRestart()
 	{
 		ToTitle();
 		Data.SomiUnlocked = true;
@@ -398,7 +398,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_MbPresentTitles_AdDebug()
+	public void MbPresentTitles_AdDebug()
 	{
 		ToTitle();
 		Application.systemLanguage = SystemLanguage.Korean;
